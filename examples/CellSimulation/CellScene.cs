@@ -179,6 +179,7 @@ public static class CellScene
                     Fingers(TouchPhase.Began, F(1));
                     Fingers(TouchPhase.Moved, F(2));
                     Fingers(TouchPhase.Ended, F(2));
+                    Engine.Frame(); // no fingers on the screen before the next touch
                     break;
                 case "wait":
                     for (float t = Time.deltaTime; t <= F(1) + Time.deltaTime / 2f; t += Time.deltaTime)
