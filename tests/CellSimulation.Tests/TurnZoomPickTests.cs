@@ -5,7 +5,7 @@ using Xunit;
 public class TurnZoomPickTests
 {
     static void Near(float expected, float actual) => Assert.True(Math.Abs(expected - actual) < 0.01f, $"expected {expected}, got {actual}");
-    static void Near(float x, float y, float z, Vector3 actual) { Near(x, actual.x); Near(y, actual.y); Near(z, actual.z); }
+    internal static void Near(float x, float y, float z, Vector3 actual) { Near(x, actual.x); Near(y, actual.y); Near(z, actual.z); }
 
     static OrbitCameraUser Animal(bool touch = false)
     {
