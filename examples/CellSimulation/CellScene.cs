@@ -182,7 +182,7 @@ public static class CellScene
                     Engine.Frame(); // no fingers on the screen before the next touch
                     break;
                 case "wait":
-                    for (float t = Time.deltaTime; t <= F(1) + Time.deltaTime / 2f; t += Time.deltaTime)
+                    for (int frames = (int)MathF.Round(F(1) / Time.deltaTime); frames > 0; frames--)
                         Engine.Frame();
                     break;
                 case "screen":

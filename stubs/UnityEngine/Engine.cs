@@ -87,7 +87,7 @@ namespace UnityEngine
                     s.Append($"  shows {r.name}");
                     if (r.transform.rotation != Quaternion.identity)
                         s.Append($" rotation {r.transform.rotation.eulerAngles}");
-                    if (r.material != null && r.material.properties.TryGetValue("_MainTex", out object offset) && (Vector2)offset is var o && (o.x != 0f || o.y != 0f))
+                    if (r.material.properties.TryGetValue("_MainTex", out object offset) && offset is Vector2 o && (o.x != 0f || o.y != 0f))
                         s.Append($" texture offset {o}");
                     s.Append('\n');
                 }
