@@ -80,7 +80,7 @@ public static class CellScene
         Part("Plant", 1, "Nucleus", 7, new Vector3(-1f, 0.8f, 0f), new Vector3(1f, 1f, 1f));
         Part("Plant", 1, "Chloroplast", 8, new Vector3(-1f, -1f, 0f), new Vector3(0.8f, 0.5f, 0.5f));
         Part("Plant", 1, "Nucleolus", 9, new Vector3(-1f, 0.8f, 0f), new Vector3(0.3f, 0.3f, 0.3f));
-        Part("Plant", 1, "Cell Wall", 1, new Vector3(0f, 0f, 0f), new Vector3(4.4f, 4.4f, 4.4f)).name = "Cell Wall";
+        Part("Plant", 1, "Cell Wall", 1, new Vector3(0f, 0f, 0f), new Vector3(4.4f, 4.4f, 4.4f), picked: false).name = "Cell Wall";
         Part("Bacteria", 0, "Cell Membrane", 0, new Vector3(0f, 0f, 0f), new Vector3(4f, 2f, 2f));
         Part("Bacteria", 0, "Nucleoid", 1, new Vector3(0f, 0f, 0f), new Vector3(1.4f, 0.8f, 0.8f));
         Part("Bacteria", 0, "Flagellum", 3, new Vector3(2.5f, 0f, 0f), new Vector3(1f, 0.2f, 0.2f));
@@ -134,20 +134,20 @@ public static class CellScene
         return cam;
     }
 
-    // An organelle of a cell: its collider is a box of the given size around it (a capsule's, offset by capsuleCenter).
-    static GameObject Part(string cell, int cellType, string name, int index, Vector3 position, Vector3 size, Vector3? capsuleCenter = null)
+    // An organelle of a cell, shown in a box of the given size around it. Its collider is that box (a capsule's, offset
+    // by capsuleCenter); one that takes no picks has none, as the cell wall, for which a pick of the membrane stands.
+    static GameObject Part(string cell, int cellType, string name, int index, Vector3 position, Vector3 size, Vector3? capsuleCenter = null, bool picked = true)
     {
         GameObject obj = Shown(cell + " " + name, LayerMask.NameToLayer(cell + "_Cell"), position);
-        Collider collider;
+        obj.renderer.bounds = new Bounds(position, size);
         if (capsuleCenter is Vector3 center)
         {
             CapsuleCollider capsule = obj.AddComponent<CapsuleCollider>();
             capsule.center = center;
-            collider = capsule;
+            capsule.size = size;
         }
-        else
-            collider = obj.AddComponent<Collider>();
-        collider.size = size;
+        else if (picked)
+            obj.AddComponent<Collider>().size = size;
         obj.AddComponent<Entity>().SetName(name);
         Organelle organelle = obj.AddComponent<Organelle>();
         organelle.hoverText = name;

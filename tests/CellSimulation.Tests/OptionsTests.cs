@@ -81,7 +81,7 @@ public class OptionsTests
     }
 
     [Fact]
-    public void CellWallShowsInThePlantAndThenTakesItsOrganellesPicks()
+    public void CellWallShowsInThePlantAndThenTakesTheMembranesPicksOnly()
     {
         Simulation sim = Chosen("click 800 300");
         OrbitCameraUser orbitCam = (OrbitCameraUser)sim.GetCameraUser(null);
@@ -89,6 +89,11 @@ public class OptionsTests
         Assert.Contains("shows Cell Wall", MenuTests.MainCamera(CellScene.Run("click 933 633")));
         CellScene.Run("wait 1");
         CellScene.Run("click 559 404");
+        Assert.Equal("Vacuole", orbitCam.targetEntity.GetName());
+        CellScene.Run("wait 1");
+        CellScene.Run("click 559 404");
+        CellScene.Run("wait 1");
+        CellScene.Run("click 612 284");
         Assert.Equal("Cell Wall", orbitCam.targetEntity.GetName());
 
         CellScene.Run("wait 1");

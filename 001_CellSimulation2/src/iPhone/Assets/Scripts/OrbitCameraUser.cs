@@ -110,7 +110,7 @@ using UnityEngine;
 				} else {
 					newTargetEntity = targetObj.GetComponent<Entity>();
 
-					if (organelle.cellType == 1 && organelle.organelleIndex != 0 && cellScreen.isCellWallVisible == true) {
+					if (organelle.cellType == 1 && organelle.organelleIndex == 0 && cellScreen.isCellWallVisible == true) {
 						// Special Plant Cell Case : if plasma membrane we need to get the cell wall object
 						// and if the cell wall is visible. Since they are in the same position just use the
 						// cell wall object for subsequent camera target purposes
