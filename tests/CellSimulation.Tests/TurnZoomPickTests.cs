@@ -49,10 +49,28 @@ public class TurnZoomPickTests
         Assert.Equal(Quaternion.identity, cam.transform.rotation);
     }
 
+    // One frame of fingers, each a phase and a place (y upward).
+    static void Touches(params (TouchPhase phase, float x, float y)[] fingers)
+    {
+        Input.touches = Array.ConvertAll(fingers, f => new Touch { phase = f.phase, position = new Vector2(f.x, f.y) });
+        Engine.Frame();
+    }
+
+    // A finger held at X,Y, then a second that joins it and moves for a pinch, then both lifted.
+    static void PinchFrom(float x, float y)
+    {
+        Touches((TouchPhase.Began, x, y));
+        Touches((TouchPhase.Moved, x, y));
+        Touches((TouchPhase.Moved, x, y), (TouchPhase.Began, 400f, 300f));
+        Touches((TouchPhase.Moved, x, y), (TouchPhase.Moved, 300f, 300f));
+        Touches((TouchPhase.Ended, x, y), (TouchPhase.Ended, 300f, 300f));
+        Touches();
+    }
+
     [Fact]
     public void PinchZoomsByAQuarterOfTheFingersGrowthKeptWithinSixAndSeventy()
     {
-        Animal(touch: true);
+        OrbitCameraUser orbitCam = Animal(touch: true);
         Camera cam = GameObject.Find("Main Camera").GetComponent<Camera>();
 
         CellScene.Run("pinch 100 300");
@@ -60,6 +78,13 @@ public class TurnZoomPickTests
         CellScene.Run("pinch 300 100");
         CellScene.Run("pinch 300 100");
         Assert.Equal(70f, cam.fieldOfView);
+
+        // A pinch that a held finger began ends that press as the fingers lift: it picks nothing, and the joypad rests.
+        PinchFrom(562f, 397f);
+        Assert.Equal(48f, cam.fieldOfView);
+        Assert.Null(orbitCam.targetEntity);
+        PinchFrom(850f, 740f);
+        Assert.Equal(Quaternion.Euler(0f, 180f, 0f), GameObject.Find("Joypad Test").transform.localRotation);
     }
 
     [Fact]

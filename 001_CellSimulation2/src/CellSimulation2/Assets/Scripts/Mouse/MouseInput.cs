@@ -78,7 +78,9 @@ using UnityEngine;
 					pinchBegan = false;
 					prevMouseWheel = 0;
 					mouseWheel = 0;
-					return;
+					if (mouseUser == null || mouseUser.IsButtonDown() == false)
+						return;
+					eventType = EventType.MouseUp;		// a press that a pinch took over ends when its fingers have lifted
 				}
 			} else {
 				mouseX = (int)Event.current.mousePosition.x;

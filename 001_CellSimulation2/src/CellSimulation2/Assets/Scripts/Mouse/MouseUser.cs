@@ -104,6 +104,8 @@ using UnityEngine;
 				hasMouseDownMovement = false;
 				break;
 			case EventType.ScrollWheel:
+				if (isButtonDown)
+					hasMouseDownMovement = true;	// a pinch during a press makes it no tap
 				mouseHandler.OnMouseWheel();
 				break;
 			case EventType.Repaint:
