@@ -1,5 +1,4 @@
 using System;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using Object = UnityEngine.Object;
 using Random = System.Random;
@@ -91,7 +90,7 @@ public class CellAnnotations : MonoBehaviour
         texRect.x = rect.x;
         texRect.y = rect.y;
         GUI.color = new Color(1f, 1f, 1f, 0.5f);
-        GUI.DrawTexture(texRect, (Texture) RuntimeServices.Coerce(descripBoxGUITex.texture, typeof (Texture)));
+        GUI.DrawTexture(texRect, descripBoxGUITex.texture);
         GUI.color = Color.white;
         GUILayout.BeginArea(rect);
         GUILayout.BeginVertical();
