@@ -23,10 +23,6 @@ public class UVScroller : MonoBehaviour
         this.renderer.material.SetTextureOffset("_MainTex", new Vector2(num, num2));
     }
 
-    public virtual void Main()
-    {
-    }
-
     // Local variables that can be set in the inspector
     public float scrollSpeedU; // speed of scroll in U direction
     public float scrollSpeedV; // speed of scroll in V direction

@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
-using Random = System.Random;
-using Math = System.Math;
-using Array = System.Array;
 
 [Serializable]
 public class CellAnnotations : MonoBehaviour
@@ -217,9 +213,5 @@ public class CellAnnotations : MonoBehaviour
             GUI.Box(rect, organelle.hoverText, smallFontGuiSkin.box);
         }
         GUI.backgroundColor = Color.white;
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
-using Random = System.Random;
-using Math = System.Math;
-using Array = System.Array;
 
 [Serializable]
 public class Database : MonoBehaviour

@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
-using Random = System.Random;
-using Math = System.Math;
-using Array = System.Array;
 
 [Serializable]
 public class LineRender : MonoBehaviour
@@ -36,9 +32,5 @@ public class LineRender : MonoBehaviour
         GL.Vertex3(endPos.x, endPos.y, endPos.z);
         GL.End();
         GL.PopMatrix();
-    }
-
-    public virtual void Main()
-    {
     }
 }

@@ -1,9 +1,5 @@
 using System;
 using UnityEngine;
-using Object = UnityEngine.Object;
-using Random = System.Random;
-using Math = System.Math;
-using Array = System.Array;
 
 [Serializable]
 public class Organelle : MonoBehaviour
@@ -19,8 +15,4 @@ public class Organelle : MonoBehaviour
     public GameObject organelleObject;
 
     public GameObject meshObject;
-
-    public virtual void Main()
-    {
-    }
 }
