@@ -66,8 +66,7 @@ public class CellAnnotations : MonoBehaviour
     {
         if (isConfigWindowVisible) return;
         GUI.matrix = Matrix4x4.Scale(new Vector3(1f, 1f, 1f));
-        var stepSkipX = 175;
-        stepSkipX = isSimpleGUI
+        var stepSkipX = isSimpleGUI
             ? 0
             : 175;
         var labelpad = 16;
@@ -180,9 +179,7 @@ public class CellAnnotations : MonoBehaviour
     {
         if (organelle == null) return;
         if (textPos == Vector3.zero) return;
-        const int textPad = 10;
         var textHeight = 150;
-        const int pad = 5;
         const int leftRightPad = 15;
         const int centerPad = 2;
         Vector2 size = new Vector2();

@@ -92,8 +92,6 @@ public class CellScreenMouseHandler : MouseHandler
 	private bool isComputer = true;
     private Vector3 entityPos;
 	
-	public CellScreenMouseHandler () {}
-	
 	private float sx;
 	private float sy;
 	
@@ -138,7 +136,7 @@ public class CellScreenMouseHandler : MouseHandler
 		
 		//Get the simulation object
 		GameObject simObj = GameObject.Find("Simulation");
-		sim = (Simulation)simObj.GetComponent<Simulation>();
+		sim = simObj.GetComponent<Simulation>();
 		
 		
 		isCellWallVisible = false;		
@@ -166,7 +164,7 @@ public class CellScreenMouseHandler : MouseHandler
 		/////////////
 		// Webplayer
 		if (sim.isWeb){
-			optionsBoxTex = (Texture)GameObject.Find("Description_Level_Box").GetComponent<GUITexture>().texture;
+			optionsBoxTex = GameObject.Find("Description_Level_Box").GetComponent<GUITexture>().texture;
 			sliderRect.width = 300;
 			sliderRect.height = 300;
 			sliderRect.x = Screen.width-100;
@@ -582,7 +580,7 @@ public class CellScreenMouseHandler : MouseHandler
 			feedRect.x += sx*70;
 			feedRect.width = sy*115;
 			
-			haRect = helpRect;;
+			haRect = helpRect;
 			haRect.x = 0;
 			haRect.height = sy*40;
 			haRect.width = sx*125;
@@ -784,7 +782,7 @@ public class CellScreenMouseHandler : MouseHandler
 				GUI.color = Color.white;
 				
 				// Options Text
-				labelRect.x = Screen.width-140;;
+				labelRect.x = Screen.width-140;
 				GUI.Label(labelRect, "OPTIONS", labelGuiSkin.label);
 				
 			}
@@ -940,7 +938,7 @@ public class CellScreenMouseHandler : MouseHandler
         }
 	
 		if (orbitCam.targetEntity != null){
-			Camera cam = (Camera)user.GetSimulation().GetCamera(user);
+			Camera cam = user.GetSimulation().GetCamera(user);
 			entityPos = orbitCam.targetPos;
 			
 			cellAnnotation.annotationPos = cam.WorldToScreenPoint(entityPos);
