@@ -15,12 +15,10 @@ public class UVScroller : MonoBehaviour
 
     public virtual void Update()
     {
-        float num = Time.time * this.scrollSpeedU;
-        float num2 = Time.time * this.scrollSpeedV;
-        float num3 = (Mathf.Cos(Time.time * this.zoomSpeedU) * this.zoomMagnitude) + 1;
-        float num4 = (Mathf.Sin(Time.time * this.zoomSpeedV) * this.zoomMagnitude) + 1;
-        this.renderer.material.SetTextureOffset("_BumpMap", new Vector2(num, num2));
-        this.renderer.material.SetTextureOffset("_MainTex", new Vector2(num, num2));
+        float offsetU = Time.time * this.scrollSpeedU;
+        float offsetV = Time.time * this.scrollSpeedV;
+        this.renderer.material.SetTextureOffset("_BumpMap", new Vector2(offsetU, offsetV));
+        this.renderer.material.SetTextureOffset("_MainTex", new Vector2(offsetU, offsetV));
     }
 
     // Local variables that can be set in the inspector

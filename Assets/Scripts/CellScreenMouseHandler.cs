@@ -103,16 +103,16 @@ public class CellScreenMouseHandler : MouseHandler
 		sx = 1.0f;
 		sy = 1.0f;
 		
-		GameObject om = new GameObject("Orbit Mouse Handler");
-		om.transform.position = Vector3.zero;
-		om.transform.parent = transform;
+		GameObject orbitMouseHandlerHolder = new GameObject("Orbit Mouse Handler");
+		orbitMouseHandlerHolder.transform.position = Vector3.zero;
+		orbitMouseHandlerHolder.transform.parent = transform;
 		
-		GameObject rm = new GameObject("Rotator Mouse Handler");
-		rm.transform.position = Vector3.zero;
-		rm.transform.parent = transform;
+		GameObject rotatorMouseHandlerHolder = new GameObject("Rotator Mouse Handler");
+		rotatorMouseHandlerHolder.transform.position = Vector3.zero;
+		rotatorMouseHandlerHolder.transform.parent = transform;
 		
-		orbitMouseHandler = om.AddComponent<OrbitMouseHandler>();
-		rotatorMouseHandler = rm.AddComponent<RotatorMouseHandler>();
+		orbitMouseHandler = orbitMouseHandlerHolder.AddComponent<OrbitMouseHandler>();
+		rotatorMouseHandler = rotatorMouseHandlerHolder.AddComponent<RotatorMouseHandler>();
 		
 		mostRecentActivityTime = Time.time;
 		
@@ -192,7 +192,7 @@ public class CellScreenMouseHandler : MouseHandler
 		
 	}
 
-    // This is called by the Cell.cs script
+    // This is called by MouseUser.SetMouseHandler
     public override void SetMouseUser(MouseUser mouseUser)
     {
         if (mouseUser == null)

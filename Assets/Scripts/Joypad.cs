@@ -60,8 +60,8 @@ public class Joypad : MonoBehaviour {
 		padX*= 10.0f;
 		padY*= 10.0f;
 		
-		Quaternion from = Quaternion.Euler(-padY, 180.0f - padX, 0.0f);
+		Quaternion rotation = Quaternion.Euler(-padY, 180.0f - padX, 0.0f);
 		
-		if(test != null) test.transform.localRotation = from;
+		if(test != null) test.transform.localRotation = rotation;
 	}
 }

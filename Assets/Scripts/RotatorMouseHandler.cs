@@ -15,9 +15,9 @@ public class RotatorMouseHandler : MouseHandler {
 			
 		//Get the joypad script
 		//check that it is not null
-		GameObject mouseInputHolder = GameObject.Find("Joypad");
-		if (mouseInputHolder != null) {
-			joypad = mouseInputHolder.GetComponent<Joypad>();					
+		GameObject joypadObj = GameObject.Find("Joypad");
+		if (joypadObj != null) {
+			joypad = joypadObj.GetComponent<Joypad>();					
 		}		
 	}
 	
