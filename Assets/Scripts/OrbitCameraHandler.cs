@@ -13,27 +13,25 @@ using UnityEngine;
 			Camera cam = user.GetSimulation().GetCamera(user);
 
 			if (orbitCamUser.isRetargeting) {
-				if (orbitCamUser.isRetargeting == true) {
-					float deltaPercent = Time.deltaTime / orbitCamUser.retargetSecs;
-					orbitCamUser.retargetPercent += deltaPercent;
-					if (orbitCamUser.retargetPercent >= 1.0F) {
-						orbitCamUser.retargetPercent = 1.0F;
-						orbitCamUser.isRetargeting = false;
-					}
-					orbitCamUser.targetPos = orbitCamUser.retargetBeginPos + (orbitCamUser.retargetEndPos - orbitCamUser.retargetBeginPos) * orbitCamUser.retargetPercent;
-
-					orbitCamUser.zoomPercent += deltaPercent * (orbitCamUser.retargetEndZoomPercent - orbitCamUser.retargetBeginZoomPercent);
-					orbitCamUser.zoomValue += deltaPercent * (orbitCamUser.retargetEndZoomValue - orbitCamUser.retargetBeginZoomValue);
-
-					if (orbitCamUser.zoomPercent >= 1.0F)
-						orbitCamUser.zoomPercent = 1.0F;
-					else if (orbitCamUser.zoomPercent < 0.0F)
-						orbitCamUser.zoomPercent = 0.0F;
-					if (orbitCamUser.zoomValue > maxZoom)
-						orbitCamUser.zoomValue = maxZoom;
-					else if (orbitCamUser.zoomValue < minZoom)
-						orbitCamUser.zoomValue = minZoom;
+				float deltaPercent = Time.deltaTime / orbitCamUser.retargetSecs;
+				orbitCamUser.retargetPercent += deltaPercent;
+				if (orbitCamUser.retargetPercent >= 1.0F) {
+					orbitCamUser.retargetPercent = 1.0F;
+					orbitCamUser.isRetargeting = false;
 				}
+				orbitCamUser.targetPos = orbitCamUser.retargetBeginPos + (orbitCamUser.retargetEndPos - orbitCamUser.retargetBeginPos) * orbitCamUser.retargetPercent;
+
+				orbitCamUser.zoomPercent += deltaPercent * (orbitCamUser.retargetEndZoomPercent - orbitCamUser.retargetBeginZoomPercent);
+				orbitCamUser.zoomValue += deltaPercent * (orbitCamUser.retargetEndZoomValue - orbitCamUser.retargetBeginZoomValue);
+
+				if (orbitCamUser.zoomPercent >= 1.0F)
+					orbitCamUser.zoomPercent = 1.0F;
+				else if (orbitCamUser.zoomPercent < 0.0F)
+					orbitCamUser.zoomPercent = 0.0F;
+				if (orbitCamUser.zoomValue > maxZoom)
+					orbitCamUser.zoomValue = maxZoom;
+				else if (orbitCamUser.zoomValue < minZoom)
+					orbitCamUser.zoomValue = minZoom;
 			}
 			cam.fieldOfView = orbitCamUser.zoomValue;
 			if (orbitCamUser.deltaRot != Quaternion.identity) {
