@@ -72,7 +72,7 @@ using UnityEngine;
 			rot = Quaternion.Euler(0.0F, 0.0F, 0.0F);
 			deltaRot = Quaternion.identity;
 			Camera cam = user.GetSimulation().GetCamera(user);
-			cam.fieldOfView = 60.0F;
+			cam.fieldOfView = maxZoom;
 			zoomPercent = 0.0F;
 			zoomValue = maxZoom;
 			targetEntity = null;
